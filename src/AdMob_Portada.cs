@@ -117,7 +117,7 @@ public class AdMob_Portada : MonoBehaviour
         PedirReward();
     }
 
-    private void AzarIntersticial()
+    public void AzarIntersticial()
     {
         // No random interstitial until the player has passed the first level.
         if (PlayerPrefs.GetInt("NivelAlcanzado950", 1) > 1 && !IapVerificador.comprado)

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Ayuda : MonoBehaviour {
+	public string texto;
+}
