@@ -47,7 +47,7 @@ public class AdMob_Portada : MonoBehaviour
         PedirReward();
     }
 
-    void FixedUpdate()
+    void Update()
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {

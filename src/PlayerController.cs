@@ -210,7 +210,7 @@ public class PlayerController : MonoBehaviour
                 {
                     UIManager.PlaySound("ChoqueCaja");
                 }
-                else if (this.transform.rotation == Quaternion.identity && !col.gameObject.name.Contains("Rompible"))
+                else if (!col.gameObject.name.Contains("Rompible"))
                 {
                     ultimaPosicion = this.transform.position;
                     ultimoTag = col.transform.tag;

@@ -59,23 +59,12 @@ namespace UnityEngine
             a.Left <= b.Right + 1e-3f && b.Left <= a.Right + 1e-3f && a.Bottom <= b.Top + 1e-3f && b.Bottom <= a.Top + 1e-3f;
 
         /// <summary>
-        /// One physics step: first the contacts of the boxes as they stand (enter and exit messages),
-        /// then each body falls and moves, and stands on the top of a solid box that it reaches.
+        /// One physics step: each body falls and moves, and stands on the top of a solid box that it
+        /// reaches; then the contacts of the boxes where they now stand (enter and exit messages).
         /// </summary>
         internal static void Simulate(float dt)
         {
             var boxes = Boxes();
-            var touching = new List<(Collider2D a, Collider2D b)>();
-            for (int i = 0; i < boxes.Count; i++)
-                for (int j = i + 1; j < boxes.Count; j++)
-                    if ((boxes[i].GetComponent<Rigidbody2D>() || boxes[j].GetComponent<Rigidbody2D>()) && Touch(boxes[i], boxes[j]))
-                        touching.Add((boxes[i], boxes[j]));
-            var left = contacts.Except(touching).ToList();
-            var entered = touching.Except(contacts).ToList();
-            contacts = touching;
-            foreach (var (a, b) in left) Tell(a, b, false);
-            foreach (var (a, b) in entered) Tell(a, b, true);
-
             foreach (var box in boxes.Where(c => c.gameObject.activeInHierarchy))
             {
                 var body = box.GetComponent<Rigidbody2D>();
@@ -98,6 +87,17 @@ namespace UnityEngine
                 body.velocity = Vector2.zero;
                 body.angularVelocity = 0;
             }
+
+            var touching = new List<(Collider2D a, Collider2D b)>();
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
+                    if ((boxes[i].GetComponent<Rigidbody2D>() || boxes[j].GetComponent<Rigidbody2D>()) && Touch(boxes[i], boxes[j]))
+                        touching.Add((boxes[i], boxes[j]));
+            var left = contacts.Except(touching).ToList();
+            var entered = touching.Except(contacts).ToList();
+            contacts = touching;
+            foreach (var (a, b) in left) Tell(a, b, false);
+            foreach (var (a, b) in entered) Tell(a, b, true);
         }
 
         static void Tell(Collider2D a, Collider2D b, bool enter)
