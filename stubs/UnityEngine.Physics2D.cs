@@ -65,7 +65,7 @@ namespace UnityEngine
         internal static void Simulate(float dt)
         {
             var boxes = Boxes();
-            foreach (var box in boxes.Where(c => c.gameObject.activeInHierarchy))
+            foreach (var box in boxes)
             {
                 var body = box.GetComponent<Rigidbody2D>();
                 var joint = box.GetComponent<Joint2D>();
@@ -80,7 +80,7 @@ namespace UnityEngine
                 box.transform.position += body.velocity * dt;
                 box.transform.rotation = Quaternion.Euler(0, 0, box.transform.rotation.eulerAngles.z + body.angularVelocity * dt);
                 if (box.isTrigger || body.velocity.y > 0) continue;
-                var floor = boxes.FirstOrDefault(o => o != box && !o.isTrigger && o.gameObject.activeInHierarchy
+                var floor = boxes.FirstOrDefault(o => o != box && !o.isTrigger
                     && o.Top <= bottom + 1e-4f && o.Top > box.Bottom && o.Left < box.Right && o.Right > box.Left);
                 if (!floor) continue;
                 box.transform.position += new Vector3(0, floor.Top - box.Bottom, 0);
