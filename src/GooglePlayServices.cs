@@ -23,12 +23,11 @@ public class GooglePlayServices : MonoBehaviour
         }
     }
 
-    public static void SingIn()
+    public static void SignIn()
     {
         Social.localUser.Authenticate((bool success) => {
         });
     }
-    static Action<bool> wd;
 
     /// <summary>
     /// Shows the leaderboard when signed in; otherwise only starts sign-in, so a second tap is
@@ -42,7 +41,7 @@ public class GooglePlayServices : MonoBehaviour
         }
         else
         {
-            SingIn();
+            SignIn();
         }
     }
 
