@@ -219,7 +219,7 @@ public class PlayerController : MonoBehaviour
 
             if (col.transform.name.Contains("Rompible"))
             {
-                StartCoroutine(CaidaEnemigo(col.gameObject));
+                StartCoroutine(CaidaPlataforma(col.gameObject));
             }
 
             Debug.Log("TAG COLLISION: " + col.transform.tag);
@@ -229,11 +229,11 @@ public class PlayerController : MonoBehaviour
     /// <summary>
     /// Breakable platforms drop tiempoCaida seconds after contact by disabling their joint.
     /// </summary>
-    System.Collections.IEnumerator CaidaEnemigo(GameObject enemigo)
+    System.Collections.IEnumerator CaidaPlataforma(GameObject plataforma)
     {
         yield return new WaitForSeconds(tiempoCaida);
 
-        enemigo.transform.GetComponent<Joint2D>().enabled = false;
+        plataforma.transform.GetComponent<Joint2D>().enabled = false;
 
     }
     private void OnCollisionExit2D(Collision2D col)
