@@ -112,10 +112,10 @@ public class PlayerController : MonoBehaviour
             Debug.DrawLine(new Vector3(this.transform.position.x - .24f, this.transform.position.y, 0), new Vector3(this.transform.position.x + .24f, this.transform.position.y, 0), Color.green);
             // Ground counts as a landing only while the body is rotated, which jumps cause through
             // torque; this resets the jump chain once.
-            if (col && this.transform.rotation != Quaternion.Euler(0,0,0))
+            if (col && this.transform.rotation != Quaternion.identity)
             {
                 ReiniciarVelocidad();
-                this.transform.rotation = Quaternion.Euler(0, 0, 0);
+                this.transform.rotation = Quaternion.identity;
                 visual.SetBool("Saltando", false);
                 Debug.Log("REINICIAR VELOCIDAD");
             }
@@ -257,7 +257,7 @@ public class PlayerController : MonoBehaviour
         }
         else if (col.gameObject.tag == "WinLvl")
         {
-            col.gameObject.transform.DOScale(new Vector3(0, 0, 0), 2f);
+            col.gameObject.transform.DOScale(Vector3.zero, 2f);
             GameManager.CamaraF.objectFollow = Camera.main.gameObject;
             Destroy(this.gameObject);
             GameManager.MenuesC.WinLvl(GameManager.ScoreM.vidasFinales);
